@@ -45,10 +45,10 @@ public class randomGenV2 : MonoBehaviour
         for(int i = 0; i < limites.Length; i++)
             limites[i] += Random.Range(0, 2) * cuant;
 
-        for (int i = 0; i < spawns.Length; i++)
+        for (int i = op; i < spawns.Length; i++)
         {
             int rand = Random.Range(0, spawns.Length);
-            // Looks for a free point again; once every point is taken this loop never ends.
+            // Looks for a free point again; the loop starts at op, so one is always left.
             while (spawnCheck[rand])
                 rand = Random.Range(0, spawns.Length);
             op = Random.Range(0, objetos.Length);

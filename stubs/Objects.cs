@@ -121,6 +121,7 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => tag == t;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component, new()
         {
