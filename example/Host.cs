@@ -29,7 +29,7 @@ public static class Host
     }
 
     /// <summary>Any object by name, also an inactive one.</summary>
-    public static GameObject Find(string name) => Engine.Roots()
+    public static GameObject Find(string name) => GameObject.Find(name) ?? Engine.Roots()
         .Select(r => r.name == name ? r.transform : r.transform.FindChildByRecursive(name))
         .FirstOrDefault(t => t != null)?.gameObject;
 
@@ -43,8 +43,8 @@ public static class Host
         switch (command)
         {
             case "wait": Frames(Number(words[0])); break;
-            case "key": Input.Press(Input.Key(words[0])); Frames(0); Input.Release(Input.Key(words[0])); Frames(0); break;
-            case "hold": Input.Press(Input.Key(words[0])); Frames(Number(words[1])); Input.Release(Input.Key(words[0])); Frames(0); break;
+            case "key": Keys(words[0], 0); break;
+            case "hold": Keys(words[0], Number(words[1])); break;
             case "axis": Input.SetAxis(string.Join(" ", words.Take(words.Count - 1)), Number(words.Last())); break;
             case "click": Click(Target(words), words); Frames(0); break;
             case "set": Set(Target(words), words[0]); Frames(0); break;
@@ -57,6 +57,16 @@ public static class Host
             default: Engine.output("unknown command: " + command); break;
         }
         return !Application.quitRequested;
+    }
+
+    /// <summary>Presses the keys (joined by +), holds them for the time given, then lets them go.</summary>
+    static void Keys(string keys, float seconds)
+    {
+        var codes = keys.Split('+').Select(Input.Key).ToList();
+        codes.ForEach(Input.Press);
+        Frames(seconds);
+        codes.ForEach(Input.Release);
+        Frames(0);
     }
 
     /// <summary>The longest run of leading words that names an object; those words are taken off.</summary>
@@ -87,6 +97,7 @@ public static class Host
     {
         var control = go.GetComponent<Selectable>();
         object given = null;
+        if (!control.interactable) { Engine.output(go.name + " is not interactable"); return; }
         if (control is Scrollbar s) given = s.value = Number(value);
         if (control is Toggle t) given = t.isOn = value == "1" || value == "true";
         if (control is Dropdown d) given = d.value = (int)Number(value);
