@@ -17,6 +17,7 @@ public abstract class Game : IDisposable
     {
         PlayerPrefs.path = prefs;
         Engine.output = output.Add;
+        UnityEngine.Random.InitState(7);
         Host.Boot();
     }
 
