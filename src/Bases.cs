@@ -24,7 +24,7 @@ public class Bases : MonoBehaviour {
     public string[] accion;
     public string[] objeto;
     public string[] reward;
-    private int cantidadRewardF, cantidadAccionF, accionNF, objetoNF, rewardNF;
+    public int cantidadRewardF, cantidadAccionF, accionNF, objetoNF, rewardNF;
     public Text questP, recom;
     public bool redy, onQuest;
     public int avance;
@@ -112,7 +112,7 @@ public class Bases : MonoBehaviour {
             onQuest = false;
             // Action 0 only takes materials out of the inventory for other actions; BasesMain
             // points action 0 at the last objeto entry.
-            if (accionN != 0)
+            if (accionNF != 0)
             inventory.cantidad[objetoNF] -= cantidadAccionF;
             inventory.cantidad[rewardNF] += cantidadRewardF;
             inventory.tots += cantidadRewardF;

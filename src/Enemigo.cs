@@ -307,7 +307,7 @@ public class Enemigo : MonoBehaviour
             GameObject.Find("Player").GetComponent<manager>().expGet += exp;
             play.expEnd += exp;
             
-            if (coso.accionN == 0)
+            if (coso.accionNF == 0)
                 coso.avance ++;
 
             // Each kill lowers the friendliness of the sector the ship was shown as belonging to.

@@ -95,7 +95,7 @@ public class Loot : MonoBehaviour
                 }
                 // Mission progress always gets the full cantidad, even when the inventory clamp
                 // added less.
-                if(coso.objetoN == valor)
+                if(coso.objetoNF == valor)
                     coso.avance += cantidad;
                 Destroy(gameObject);
             }

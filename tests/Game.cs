@@ -43,8 +43,8 @@ public abstract class Game : IDisposable
     protected void FlyTo(string name)
     {
         var target = Obj(name).transform.position;
-        Player.transform.position = target - new Vector3(0, 0, 20);
+        Player.transform.position = target - new Vector3(0, 0, 10);
         Player.transform.rotation = Quaternion.identity;
-        Run("hold W 1.5", "wait 1");
+        Run("hold W 0.5", "wait 0.5");
     }
 }
