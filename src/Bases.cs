@@ -464,7 +464,7 @@ public class Bases : MonoBehaviour {
     public void raidSolPre()
     {
         raidSun.SetActive(true);
-        textoRaid.text = "¿Deseas intentar atacar el sol del sector " + baseSol.sectorB + "?";
+        textoRaid.text = "¿Deseas intentar atacar el sol del sector " + baseSol.sector + "?";
     }
 
     public void BuySun()
