@@ -28,8 +28,9 @@ public class compass : MonoBehaviour
         // lost.
         if(target == null)
             target = GameObject.Find("Jugador");
-        // Outside sector 0 a non-sector arrow hides itself; it is not reactivated in Update.
+        // Outside sector 0 a non-sector arrow hides itself; in sector 0 it shows again.
         if(manager.sectorActual == 0 || sector){
+            flecha.SetActive(true);
             transform.LookAt(target.transform);
         }else
             flecha.SetActive(false);

@@ -68,6 +68,7 @@ public class manager : MonoBehaviour {
 
 		sol = PlayerPrefs.GetInt ("sol");
 		player.GetComponent<Jugador>().solarium = (int)sol;
+		home = PlayerPrefs.GetInt ("home");
 
 		HP = PlayerPrefs.GetInt ("HP");
 		MOV = PlayerPrefs.GetInt ("MOV");
@@ -194,6 +195,7 @@ public class manager : MonoBehaviour {
 
 		sol = player.GetComponent<Jugador> ().solarium;
 		PlayerPrefs.SetInt ("sol", (int)sol);
+		PlayerPrefs.SetInt ("home", home);
 
 		HP = camaraB.GetComponent<Character> ().vida;
 		PlayerPrefs.SetInt ("HP", (int)HP);

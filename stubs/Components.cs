@@ -119,10 +119,11 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 144 },
             new Resolution { width = 1280, height = 720, refreshRate = 144 },
         };
-        public static Resolution currentResolution = resolutions[2];
+        public static Resolution currentResolution;
         public static int width => currentResolution.width;
         public static int height => currentResolution.height;
         public static bool fullScreen = true;
+        internal static void Reset() { currentResolution = resolutions[2]; fullScreen = true; QualitySettings.SetQualityLevel(0); }
         public static void SetResolution(int w, int h, bool full)
         {
             currentResolution = new Resolution { width = w, height = h, refreshRate = currentResolution.refreshRate };
