@@ -111,7 +111,7 @@ public static class Host
     static void State(GameObject go, string component)
     {
         var c = go.GetComponents<Component>()
-            .FirstOrDefault(x => component == null ? x is MonoBehaviour : x.GetType().Name == component);
+            .FirstOrDefault(x => component == null ? x is MonoBehaviour : x.GetType().Name == component) ?? go.transform;
         Engine.output(go.name + " " + c.GetType().Name + (go.activeInHierarchy ? "" : " (inactive)"));
         foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {

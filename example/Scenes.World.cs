@@ -164,6 +164,7 @@ public static partial class Scenes
     static void Sectores()
     {
         Obj("Viaja");
+        Obj("Sol");
         foreach (var p in Ring("Inicio", 3, 5, 0, -60, "Inicio")) p.transform.rotation = Quaternion.identity;
         Ring("Nada", 6, 80, 0, 0, "Nada");
         Ring("run", 3, 130, 0, 0, "run");

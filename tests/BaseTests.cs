@@ -98,6 +98,7 @@ public class BaseTests : Game
         Assert.True(b.sol.activeSelf);
         Assert.Equal("Solarium: \n40/50", b.solarium.text);
         Assert.InRange(Get<baseSol>("Base Solarium").precio, 5000, 9999);
+        Assert.Equal((int)Get<baseSol>("Base Solarium").prob + " %", b.probSun.text);
         Run("click Camara B depositSol", "click Camara B depositar");
         Assert.Equal((0, 41), (j.solarium, Manager.solarium[sector]));
         Assert.StartsWith("Has conseguido", b.mensajeText.text);
