@@ -53,7 +53,6 @@ public static partial class Scenes
 
     static Material Mat(string name, float r, float g, float b) => new Material(name, new Color(r, g, b));
     static AudioClip[] Clips(string name, int count) => Enumerable.Range(0, count).Select(i => new AudioClip(name + i)).ToArray();
-    static T[] Each<T>(GameObject[] gos) where T : Component => gos.Select(g => g.GetComponent<T>()).ToArray();
 
     /// <summary>Points in a ring, tagged, for spawns, roaming and the like.</summary>
     static GameObject[] Ring(string name, int count, float radius, float cx, float cz, string tag = null) =>

@@ -106,7 +106,6 @@ namespace UnityEngine
     public struct Resolution
     {
         public int width, height, refreshRate;
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
     /// <summary>A stand-in display: its modes, in the order a display lists them.</summary>
