@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -38,6 +39,14 @@ public abstract class Game : IDisposable
     protected void ToHangar() { ToMenu(); Run("click Menu NG", "wait 1"); }
     /// <summary>A new game, launched into "sectores".</summary>
     protected void Launch() { ToHangar(); Run("click Hangar jugar", "wait 1.8"); }
+
+    /// <summary>Loot of a material, as a shot-down asteroid drops it.</summary>
+    protected static Loot DropLoot(Vector3 at, int material)
+    {
+        var loot = Object.Instantiate(GameObject.FindGameObjectsWithTag("Asteroide")[0].GetComponent<Asteroide>().loot[0], at, Quaternion.identity);
+        loot.GetComponent<Loot>().valor = material;
+        return loot.GetComponent<Loot>();
+    }
 
     /// <summary>Puts the ship at a place, as flying there would.</summary>
     protected void FlyTo(string name)

@@ -120,8 +120,7 @@ public class StationTests : Game
         desk.accion = 0; desk.objeto = 12;
         Run("key E");
         Assert.Equal(0, b.accionN);
-        var loot = Object.Instantiate(GameObject.FindGameObjectsWithTag("Asteroide").First().GetComponent<Asteroide>().loot[0], Player.transform.position, Quaternion.identity);
-        loot.GetComponent<Loot>().valor = 4;
+        DropLoot(Player.transform.position, 4);
         Run("wait 0.1");
         Assert.Equal(3, b.avance);
         Assert.True(b.redy);

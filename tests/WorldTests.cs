@@ -6,13 +6,6 @@ public class WorldTests : Game
 {
     static Inventario Hold => Get<Inventario>("Jugador");
 
-    static Loot DropLoot(Vector3 at, int material)
-    {
-        var loot = Object.Instantiate(GameObject.FindGameObjectsWithTag("Asteroide").First().GetComponent<Asteroide>().loot[0], at, Quaternion.identity);
-        loot.GetComponent<Loot>().valor = material;
-        return loot.GetComponent<Loot>();
-    }
-
     [Fact]
     public void FieldsFillTheirPointsWithClustersOfOneMaterial()
     {
