@@ -224,9 +224,10 @@ public static partial class Scenes
         n.nave = Obj("modelo", j.gameObject);
         n.categorias = new[] { Mat("Cuerpo", 1, 1, 1), Mat("Vidrio", 1, 1, 1), Mat("Propulsor", 1, 1, 1), Mat("Detalle", 1, 1, 1) };
         n.colores = colores;
-        n.cuerps = new[] { Mat("gris", .5f, .5f, .5f), Mat("blanco", 1, 1, 1), Mat("rojo", 1, 0, 0) };
-        n.vids = new[] { Mat("azul", 0, 0, 1), Mat("negro", 0, 0, 0), Mat("verde", 0, 1, 0) };
-        n.thrus = new[] { Mat("naranja", 1, .5f, 0), Mat("amarillo", 1, 1, 0), Mat("cian", 0, 1, 1) };
+        // The colours that azar's mapping names: cuerps 0/1/2 -> 8/7/3, vids -> 4/0/2, thrus -> 8/6/1.
+        n.cuerps = new[] { colores[8], colores[7], colores[3] };
+        n.vids = new[] { colores[4], colores[0], colores[2] };
+        n.thrus = new[] { colores[8], colores[6], colores[1] };
         n.dets = colores;
         n.cats = new[] { "Vidrio", "Alas", "Cañón", "Propulsor", "Detalles" };
         n.nombres = new[] { "Cuerpo", "Vidrio", "Propulsor", "Detalle" };

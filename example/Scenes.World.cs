@@ -38,6 +38,7 @@ public static partial class Scenes
         var body = asteroide.AddComponent<Rigidbody>();
         body.drag = body.angularDrag = 1;
         Box(asteroide, 3, false);
+        asteroide.AddComponent<borrame>();
         var a = asteroide.AddComponent<Asteroide>();
         a.materiales = mineral;
         a.loot = new[] { botin };
@@ -65,8 +66,6 @@ public static partial class Scenes
     static GameObject Cluster(int k)
     {
         var go = Obj("Cumulo" + k);
-        Box(go, 1, false);
-        go.AddComponent<borrame>();
         var m = go.AddComponent<multAst>();
         m.asteroides = new[] { asteroide };
         m.pos = Enumerable.Range(0, k).Select(i => Obj("pos" + i, go, 5 * (float)Math.Cos(i * 1.6), 5 * (float)Math.Sin(i * 1.6)).transform).ToArray();

@@ -96,9 +96,8 @@ public class Bases : MonoBehaviour {
         if (precioFix <= player.dinero && player.vida != player.vidaMax)
         {
             player.reparar();
-            // monGan is the money statistic kept on the manager and moves alongside dinero for
-            // every purchase and sale.
-            GameObject.Find("Player").GetComponent<manager>().monGan -= precioFix;
+            // The manager counts money spent in monGas and money earned in monGan.
+            GameObject.Find("Player").GetComponent<manager>().monGas += precioFix;
             player.dinero -= precioFix;
             cierra();
         }
@@ -163,9 +162,9 @@ public class Bases : MonoBehaviour {
             recom.text = "NA";
         }
 
-        // A quest is marked ready as soon as avance reaches the target stored when it was
-        // accepted.
-        if (cantidadAccionF <= avance)
+        // An accepted quest is marked ready as soon as avance reaches the target stored when it
+        // was accepted.
+        if (onQuest && cantidadAccionF <= avance)
             redy = true;
 
         if (cantidadMisiones >= 0) {
@@ -395,7 +394,7 @@ public class Bases : MonoBehaviour {
         {
             inventory.tots += cantidad;
             inventory.cantidad[current] += cantidad;
-            GameObject.Find("Player").GetComponent<manager>().monGan -= precio[current] * cantidad;
+            GameObject.Find("Player").GetComponent<manager>().monGas += precio[current] * cantidad;
             player.dinero -= precio[current] * cantidad;
             player.expEnd += cantidad * 5;
             cantidad = 0;
@@ -477,7 +476,7 @@ public class Bases : MonoBehaviour {
             // Adds the experience still missing to the current level cap to the end total.
             player.expEnd += (player.expMax - player.exp);
             player.solarium++;
-            GameObject.Find("Player").GetComponent<manager>().monGan -= (int)baseSol.precio;
+            GameObject.Find("Player").GetComponent<manager>().monGas += (int)baseSol.precio;
             player.dinero -= (int)baseSol.precio;
         }
         else

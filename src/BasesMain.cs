@@ -110,27 +110,20 @@ public class BasesMain : MonoBehaviour {
             {
                 bas.SetActive(false);
                 abierto = false;
-                // Takes away the venta, compra and bonus values that are added each time the
-                // screen opens, so the stored price stays the base one; if these stats change
-                // while the screen is open, the prices drift.
-                for (int i = 0; i < precioV.Length; i++)
-                    precioV[i] = precioV[i] - (int)player.venta - (int)player.bonus;
-                for (int i = 0; i < precioC.Length; i++)
-                    precioC[i] = precioC[i] - (int)player.compra - (int)player.bonus;
             }
             else {
                 manager.camaraB.GetComponent<PlayerMenus>().Salir();
+                // The venta, compra and bonus values go on the panel's prices only, so the stored
+                // price stays the base one however the screen closes.
                 for (int i = 0; i < precioC.Length; i++)
                 {
-                    precioC[i] = precioC[i] + (int)player.compra + (int)player.bonus;
-                    script.precios[i].text = precioC[i] + " Cr";
-                    script.precio[i] = precioC[i];
+                    script.precio[i] = precioC[i] + (int)player.compra + (int)player.bonus;
+                    script.precios[i].text = script.precio[i] + " Cr";
                 }
                 for (int i = 0; i < precioV.Length; i++)
                 {
-                    precioV[i] = precioV[i] + (int)player.venta + (int)player.bonus;
-                    script.preciosV[i].text = precioV[i] + " Cr";
-                    script.precioV[i] = precioV[i];
+                    script.precioV[i] = precioV[i] + (int)player.venta + (int)player.bonus;
+                    script.preciosV[i].text = script.precioV[i] + " Cr";
                 }
                 script.basesita = GetComponent<BasesMain>();
                 script.cantidadMisiones = cantidadMisiones;

@@ -74,10 +74,12 @@ public class Info : MonoBehaviour
 
     public void nextMat ()
     {
-        // Cycles through materials in both directions, wrapping at either end.
+        // Cycles through materials in both directions, wrapping at either end, and starts the
+        // amount at 0 for the new material.
         if (current >= inventory.cantidad.Length-1) 
             current = 0;
         else current++;
+        cantidad = 0;
     }
 
     public void lastMat ()
@@ -85,6 +87,7 @@ public class Info : MonoBehaviour
         if (current <= 0) 
             current = inventory.cantidad.Length-1;
         else current--;
+        cantidad = 0;
     }
 
     public void burnMe()

@@ -229,6 +229,7 @@ public class Jugador : MonoBehaviour
 		// Waits before placing the ship so the spawn points can exist in the scene first.
 		yield return new WaitForSeconds(0.5f);
 
+		GameObject.Find("Camara B").GetComponent<Bases>().enBase = false;
 		GameObject[] spawnPoint = GameObject.FindGameObjectsWithTag("Inicio");
 
 		int spawnPosition = Random.Range(0, spawnPoint.Length);

@@ -647,6 +647,7 @@ public class Nave2 : MonoBehaviour
 		Player.GetComponent<Jugador>().enabled = true;
 		camA.SetActive(false);
 		camB.SetActive(true);
+		GameObject.Find("Camara B").GetComponent<Character>().redo();
 		Player.GetComponent<Jugador>().restart();
 		// Each selected part gets Activame2 called after the player's restart.
 		piezasVid[vid].GetComponent<Pieza>().Activame2();
@@ -671,11 +672,10 @@ public class Nave2 : MonoBehaviour
 		Player.GetComponent<Jugador>().dinero = 500;
 		Player.GetComponent<Jugador>().nivel = 0;
 		Player.GetComponent<Jugador>().expMax = 100;
-		GameObject.Find("Camara B").GetComponent<Character>().redo();
 		Player.GetComponent<Jugador>().puntos = 5;
 
-		// The restart flag is cleared after use, so the carried-over money applies to one start
-		// only. The extra flag is left set.
+		// The restart and extra flags are cleared after use, so the carried-over money and points
+		// apply to one start only.
 		if(manager.restart)
 		{
 			Player.GetComponent<Jugador>().dinero = manager.moneyLeft;
@@ -685,6 +685,7 @@ public class Nave2 : MonoBehaviour
 		if(manager.extra)
 		{
 			Player.GetComponent<Jugador>().puntos += manager.extraSP;
+			manager.extra = false;
 			Player.GetComponent<Jugador>().dinero = manager.moneyLeft;
 		}
 		// Levels are reset after skill points and money are set. Health is then refilled to

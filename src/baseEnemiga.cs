@@ -32,6 +32,7 @@ public class baseEnemiga : MonoBehaviour {
 
         inv = GameObject.Find("Jugador").GetComponent<Inventario>();
         manager = GameObject.Find("Player").GetComponent<manager>();
+        manager.eneAct = 0;
         player = GameObject.Find("Jugador").GetComponent<Jugador>();
         script = GameObject.Find("Camara B").GetComponent<Bases>();
         welp = script.welpText;
@@ -110,7 +111,7 @@ public class baseEnemiga : MonoBehaviour {
         // since Random.Range(1, 3) excludes 3.
         int ranCD = Random.Range(100, 1000);
         int expReward = (int)(Random.Range(0, player.expMax / 2f));
-        player.exp += expReward;
+        player.expEnd += expReward;
         player.dinero += ranCD;
         int numMat = Random.Range(1, 3);
         int ranMAC = 0;

@@ -47,7 +47,7 @@ public class baseSol : MonoBehaviour
         cr = Random.Range(1000, 5000);
         mensaje.SetActive(true);
         mensajeText.text = "Has conseguido " + (int)cr + " creditos y "  + (int)exp + " puntos de experienica";
-        play.exp += exp;
+        play.expEnd += exp;
         play.dinero += (int)cr;
         // Depositing moves one unit from the player to the sector; nothing here checks that
         // play.solarium is above zero, so callers must choose depositYes only when it is.
@@ -153,7 +153,7 @@ public class baseSol : MonoBehaviour
 
         mensaje.SetActive(true);
         mensajeText.text = "Has conseguido una unidad de Solarium y " + (int)exp + " puntos de experiencia";
-        play.exp += exp;
+        play.expEnd += exp;
         // Reverse of a deposit: one unit leaves the sector stock and goes to the player, with no
         // bound check on either side.
         manager.solarium[manager.sectorActual]--;

@@ -56,6 +56,7 @@ public class manager : MonoBehaviour {
 
 		exp = PlayerPrefs.GetInt ("exp");
 		player.GetComponent<Jugador>().exp = exp;
+		player.GetComponent<Jugador>().expEnd = exp;
 
 		expMax = PlayerPrefs.GetInt ("expMax");
 		player.GetComponent<Jugador>().expMax = expMax;
@@ -323,6 +324,7 @@ public class manager : MonoBehaviour {
 		yield return new WaitForSeconds (1);
 		stopMe ();
 		pausa.SetActive (false);
+		camaraB.GetComponent<pasuMenu> ().exitMe ();
 		player.SetActive (false);
 		camara.SetActive (false);
 		camaraB.SetActive (false);

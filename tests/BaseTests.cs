@@ -29,9 +29,11 @@ public class BaseTests : Game
         var raid = Get<baseEnemiga>("Base Enemiga");
         Assert.Equal(raid.prob + "%", b.chance.text);
         int money = Player.dinero;
+        float exp = Player.expEnd;
         Run("click Camara B raidEnemigo");
         Assert.True(b.welp.activeSelf);
         Assert.StartsWith("Conseguiste", b.welpText.text);
+        Assert.Equal(exp + int.Parse(b.welpText.text.Split(' ')[3]), Player.expEnd);
         Assert.InRange(Player.dinero - money, 100, 999);
         Assert.InRange(Hold.tots, 1, 8);
         Run("click Camara B exitEnemiga");
@@ -99,17 +101,22 @@ public class BaseTests : Game
         Assert.Equal("Solarium: \n40/50", b.solarium.text);
         Assert.InRange(Get<baseSol>("Base Solarium").precio, 5000, 9999);
         Assert.Equal((int)Get<baseSol>("Base Solarium").prob + " %", b.probSun.text);
+        float exp = j.expEnd;
         Run("click Camara B depositSol", "click Camara B depositar");
         Assert.Equal((0, 41), (j.solarium, Manager.solarium[sector]));
+        Assert.True(j.expEnd > exp);
         Assert.StartsWith("Has conseguido", b.mensajeText.text);
         Assert.InRange(j.dinero, 31000, 35000);
         Run("click Camara B OkBye", "key E", "key E", "click Camara B comprarSol", "click Camara B BuySun");
         Assert.Equal(1, j.solarium);
         Assert.StartsWith("Compraste", b.mensajeText.text);
+        Assert.Equal(Get<baseSol>("Base Solarium").precio, Manager.monGas);
         Run("key E", "key E", "click Camara B raidSolPre");
         Assert.Equal("¿Deseas intentar atacar el sol del sector " + sector + "?", b.textoRaid.text);
+        exp = j.expEnd;
         Run("click Camara B raidSol");
         Assert.Equal((2, 40), (j.solarium, Manager.solarium[sector]));
+        Assert.True(j.expEnd > exp);
     }
 
     [Fact]

@@ -121,6 +121,7 @@ public class CombatTests : Game
         Assert.False(j.ded.activeSelf);
         Assert.Equal(1, Manager.cantFixes);
         Assert.Equal(Manager.home, Manager.sectorActual);
+        Assert.Equal(GameObject.FindGameObjectsWithTag("Enemigo").Length, Manager.eneAct);
     }
 
     [Fact]
@@ -147,14 +148,20 @@ public class CombatTests : Game
         Launch();
         var j = Player;
         j.nivel = 2;
-        j.dinero = 900;
+        j.dinero = 1000;
+        Run("click Camara B moreDMG", "click Camara B moreHP", "click Camara B moreMov");
         j.vida = 0;
         Run("wait 0.05", "set SPTog 1", "set returnSPCount 1");
         Assert.Equal("Extra SP: 2 x 500 Cr", j.SPReturn.text);
         Run("click Jugador newShip", "wait 1");
         Assert.Equal("jugador", Engine.activeScene);
+        var n = Get<Nave2>("Hangar");
+        var parts = new[] { n.piezasVid[n.vid], n.piezasAla[n.ala], n.piezasCanon[n.canon], n.piezasThr[n.thr], n.piezasDet[n.det] }.Select(p => p.GetComponent<Pieza>()).ToList();
         Run("click Hangar jugar", "wait 1.8");
-        Assert.Equal(500, j.dinero);
-        Assert.Equal(7, j.puntos);
+        Assert.Equal((600, 7), (j.dinero, j.puntos));
+        Assert.Equal((parts.Sum(p => p.hp), parts.Sum(p => p.dmg)), (j.vidaMax, j.dano));
+        Assert.False(Station.enBase);
+        Run("key Escape", "click Player gobacko", "wait 1.1", "click Menu NG", "wait 1", "click Hangar jugar", "wait 1.8");
+        Assert.Equal((500, 5), (j.dinero, j.puntos));
     }
 }

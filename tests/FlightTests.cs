@@ -33,6 +33,7 @@ public class FlightTests : Game
     {
         ToHangar();
         var n = Builder;
+        Assert.Equal(new[] { n.cuerpC, n.vidC, n.thrustC }.Select(c => n.colores[c].color), n.categorias.Take(3).Select(m => m.color));
         int vid = n.vid;
         Run("click Hangar NextPieza");
         Assert.Equal((vid + 1) % 3, n.vid);

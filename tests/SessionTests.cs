@@ -70,12 +70,16 @@ public class SessionTests : Game
         Run("click Player gobacko", "wait 1.1");
         Assert.Equal("Menu", Engine.activeScene);
         Assert.Equal(0, PlayerPrefs.GetInt("guarda"));
-        Run("click Menu NG", "wait 1", "click Hangar jugar", "wait 1.8", "key Escape", "click Player gobacko");
+        Run("click Menu NG", "wait 1", "click Hangar jugar", "wait 1.8");
+        FlyTo("Estacion");
+        Run("key Escape", "click Player gobacko");
         Assert.Equal(1, PlayerPrefs.GetInt("guarda"));
         Run("wait 1.1");
         Assert.Equal("Menu", Engine.activeScene);
         Assert.False(Player.gameObject.activeSelf || Obj("Camara B").activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        Run("click Menu CN", "wait 1.5");
+        Assert.False(Pause.es || Station.enBase);
     }
 
     [Fact]
@@ -99,7 +103,7 @@ public class SessionTests : Game
         j = Player;
         Assert.Equal(home, Manager.sectorActual);
         Assert.Equal(9, j.GetComponent<Inventario>().cantidad[6]);
-        Assert.Equal((1234, 3f, 400f), (j.dinero, j.nivel, j.expMax));
+        Assert.Equal((1234, 3f, 400f, 40f), (j.dinero, j.nivel, j.expMax, j.expEnd));
         Assert.Equal((1, 1), (Get<Character>("Camara B").radar, Get<Character>("Camara B").dano));
         Assert.Equal(20f, j.distRad);
         Assert.True(j.radar);

@@ -27,6 +27,7 @@ public class StationTests : Game
         Run("click Camara B buy");
         Assert.Equal(2, Hold.cantidad[1]);
         Assert.Equal(500 - 2 * price, j.dinero);
+        Assert.Equal(2 * price, Manager.monGas);
         Assert.Equal(10, j.expEnd);
         Run("click Camara B buyMe", "click Camara B sellMe", "click Camara B nextMat", "click Camara B cantLess");
         Assert.Equal(2, b.cantidad);
@@ -69,6 +70,18 @@ public class StationTests : Game
     }
 
     [Fact]
+    public void StoredPricesStayTheBaseOnesHoweverThePanelCloses()
+    {
+        Launch();
+        Player.bonus = 1;
+        FlyTo("Estacion");
+        int stored = Desk.precioC[0];
+        Run("key E", "key Tab", "key Tab", "key E");
+        Assert.Equal(stored, Desk.precioC[0]);
+        Assert.Equal(stored + 1, Station.precio[0]);
+    }
+
+    [Fact]
     public void RepairCostsAShareOfMoneyAndRestoresHealthInSteps()
     {
         Launch();
@@ -79,7 +92,7 @@ public class StationTests : Game
         Run("key E");
         Assert.Equal(100, Station.precioFix);
         Run("click Camara B fixMe", "wait 1");
-        Assert.Equal(900, j.dinero);
+        Assert.Equal((900, 100f), (j.dinero, Manager.monGas));
         Assert.InRange(j.vida, j.vidaMax * 0.76f, j.vidaMax * 0.99f);
         Assert.False(Station.bas.activeSelf);
         Run("wait 7");
@@ -112,7 +125,8 @@ public class StationTests : Game
         var b = Station;
         var desk = Desk;
         desk.accion = 1; desk.objeto = 4; desk.cantidadAccion = 3; desk.reward = 7; desk.cantidadReward = 2;
-        Run("key E", "key E");
+        Run("key E", "key E", "click Camara B Reclama");
+        Assert.Equal((0, 500), (Manager.qCom, Player.dinero));
         int left = desk.cantidadMisiones;
         Run("click Camara B getMe");
         Assert.Equal(1, Manager.qAcc);

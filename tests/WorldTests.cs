@@ -52,7 +52,7 @@ public class WorldTests : Game
         Launch();
         var cluster = Object.Instantiate(Get<objSpawner>("Campo").objetos[2], Obj("Zona Estacion").transform.position, Quaternion.identity);
         Run("wait 0.05");
-        Assert.True(cluster == null);
+        Assert.All(cluster.GetComponent<multAst>().asts, a => Assert.True(a == null));
     }
 
     [Fact]
@@ -131,5 +131,7 @@ public class WorldTests : Game
         Assert.Equal(1, Hold.cantidad[11]);
         Assert.Equal(0.01f, Hold.load.fillAmount, 3);
         Assert.Equal("1", Hold.cant[11].text);
+        Run("click UI nextMat");
+        Assert.Equal(0, info.cantidad);
     }
 }
