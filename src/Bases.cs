@@ -220,15 +220,15 @@ public class Bases : MonoBehaviour {
         if (upgA[0] <= inventory.cantidad[upgA[1]])
         {
             if (upgA[3] == 0)
-                player.vidaMax += 10 * upgA[0];
+                player.vidaMax += 10 * upgA[2];
             if (upgA[3] == 1)
-                player.acel += upgA[0];
+                player.acel += upgA[2];
             if (upgA[3] == 2)
-                player.dano += upgA[0];
+                player.dano += upgA[2];
             if (upgA[3] == 3)
-                inventory.tope += upgA[0];
+                inventory.tope += upgA[2];
             if (upgA[3] == 4)
-                player.velGiro += 5 * upgA[0];
+                player.velGiro += 5 * upgA[2];
 
             inventory.cantidad[upgA[1]] -= upgA[0];
             inventory.tots -= upgA[0];
@@ -242,15 +242,15 @@ public class Bases : MonoBehaviour {
         if (upgB[0] <= inventory.cantidad[upgB[1]])
         {
             if (upgB[3] == 0)
-                player.vidaMax += 10 * upgB[0];
+                player.vidaMax += 10 * upgB[2];
             if (upgB[3] == 1)
-                player.acel += upgB[0];
+                player.acel += upgB[2];
             if (upgB[3] == 2)
-                player.dano += upgB[0];
+                player.dano += upgB[2];
             if (upgB[3] == 3)
-                inventory.tope += upgB[0];
+                inventory.tope += upgB[2];
             if (upgB[3] == 4)
-                player.velGiro += 5 * upgB[0];
+                player.velGiro += 5 * upgB[2];
 
             inventory.cantidad[upgB[1]] -= upgB[0];
             inventory.tots -= upgB[0];
@@ -263,15 +263,15 @@ public class Bases : MonoBehaviour {
         if (upgC[0] <= inventory.cantidad[upgC[1]])
         {
             if (upgC[3] == 0)
-                player.vidaMax += 10 * upgC[0];
+                player.vidaMax += 10 * upgC[2];
             if (upgC[3] == 1)
-                player.acel += upgC[0];
+                player.acel += upgC[2];
             if (upgC[3] == 2)
-                player.dano += upgC[0];
+                player.dano += upgC[2];
             if (upgC[3] == 3)
-                inventory.tope += upgC[0];
+                inventory.tope += upgC[2];
             if (upgC[3] == 4)
-                player.velGiro += 5 * upgC[0];
+                player.velGiro += 5 * upgC[2];
 
             inventory.cantidad[upgC[1]] -= upgC[0];
             inventory.tots -= upgC[0];

@@ -36,10 +36,10 @@ public class BasesMain : MonoBehaviour {
         for (int i = 0; i < precioC.Length; i++)
         {
             // Base price plus carisma/5; selling lands at 50 to 70 percent of it and buying at 70
-            // to 120 percent, plus the stat bonuses.
+            // to 120 percent. The stat bonuses are added when the screen opens.
             precio2[i] = (int)(inv.precio[i] + player.carisma / 5f);
-            precioV[i] = (int)Random.Range(precio2[i] * .5f, precio2[i] * .7f) + (int)player.venta + (int)player.bonus;
-            precioC[i] = (int)Random.Range(precio2[i] * .7f, precio2[i] * 1.2f) + (int)player.compra + (int)player.bonus;
+            precioV[i] = (int)Random.Range(precio2[i] * .5f, precio2[i] * .7f);
+            precioC[i] = (int)Random.Range(precio2[i] * .7f, precio2[i] * 1.2f);
         }
         // Each upgrade uses Random.Range(0, Length - 1), which excludes the last entries of prices
         // and upg.

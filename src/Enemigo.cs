@@ -233,9 +233,9 @@ public class Enemigo : MonoBehaviour
             float xd = nivel - play.nivel;
             if (xd>5){
                 // One extra reward step per full 10 levels of difference. A gap of 23 gives extra
-                // = 2, which doubles the rolled exp.
+                // = 2, which triples the rolled exp.
                 extra = Mathf.Floor(xd/10);
-                exp = Random.Range(tempExp*0.1f,tempExp*0.2f) * extra;
+                exp = Random.Range(tempExp*0.1f,tempExp*0.2f) * (1 + extra);
             }
             exp = Mathf.RoundToInt(exp);
 
@@ -276,10 +276,11 @@ public class Enemigo : MonoBehaviour
         {
             if (jugador.GetComponent<Jugador>().espera == 0.5f)
             {
-                // Halves health and damage when the player's espera is 0.5. vida is reset
-                // afterwards so the ship starts at the new maximum.
+                // Halves health, damage and the flee threshold when the player's espera is 0.5.
+                // vida is reset afterwards so the ship starts at the new maximum.
                 vidaMax -= (int)(vida * 0.50);
                 dano -= (int)(dano * 0.50);
+                run -= (int)(run * 0.50);
                 vida = vidaMax;
             }
         }

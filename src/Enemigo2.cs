@@ -35,7 +35,7 @@ public class Enemigo2 : MonoBehaviour
 	private Transform player;
 	private Transform sun;
 	private float exp;
-	private bool can;
+	private bool can = true;
 	private bool dispa = true;
 	private float stop;
 	private float dano;

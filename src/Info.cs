@@ -108,6 +108,7 @@ public class Info : MonoBehaviour
         // tots is also recomputed by Inventario every frame, so both totals stay consistent.
         inventory.cantidad[current] -= cantidad;
         inventory.tots -= cantidad;
+        cantidad = 0;
         burn.SetActive(false);
         burnAbierto = false;
     }

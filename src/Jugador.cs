@@ -372,8 +372,8 @@ public class Jugador : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 		manager.fade.GetComponent<Animation>().Play("fullFade");
 		yield return new WaitForSeconds(0.1f);
-		// Money carried to the new ship is reduced by 200 per extra SP point when SP is chosen.
-		if(SP) manager.moneyLeft = dinero - (int)returnMySp * 200; else manager.moneyLeft = dinero;
+		// Money carried to the new ship is reduced by 250 per extra SP point when SP is chosen.
+		if(SP) manager.moneyLeft = dinero - (int)returnMySp * 250; else manager.moneyLeft = dinero;
 		manager.Niu();
 	}
 
@@ -381,6 +381,9 @@ public class Jugador : MonoBehaviour
 	{
 		nivel = 0;
 		exp = 0;
+		expEnd = 0;
+		expLast = 0;
+		expShow = 0;
 		expMax = 100;
 		lvl.text = nivel.ToString();
 	}
@@ -509,7 +512,7 @@ public class Jugador : MonoBehaviour
 			// Repair price is 500 per level, with level 0 still charged 500.
 			if(nivel != 0) precio = (int) nivel * 500; else precio = 500;
 
-			if(dinero < precio) lvlTog.interactable = false;
+			if(dinero < precio) lvlTog.interactable = false; else lvlTog.interactable = true;
 
 			if(dinero < 100) {
 				precioAll.text = "100 Cr [" + left + "]";

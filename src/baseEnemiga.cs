@@ -93,11 +93,12 @@ public class baseEnemiga : MonoBehaviour {
     public void run()
     {
         aparece.SetActive(false);
+        open = false;
         welpObj.SetActive(true);
         welp.text = "corre.";
-        // Random.Range excludes the upper bound, so the damage is at most vida - 11 and vida stays
-        // at 11 or more; if vida is 10 or less, the range's upper bound is not above zero.
-        player.vida -= Random.Range(0, player.vida - 10);
+        // The damage is at most vida - 10, so vida stays at 10 or more; at 10 or less there is
+        // none.
+        player.vida -= Random.Range(0, Mathf.Max(0, player.vida - 10));
         player.carisma--;
         // The extra enemy appears 5 seconds after a failed raid, on top of the normal spawn cycle.
         StartCoroutine(ufup());
@@ -106,6 +107,7 @@ public class baseEnemiga : MonoBehaviour {
     public void succeed () {
 
         aparece.SetActive(false);
+        open = false;
         welpObj.SetActive(true);
         // Credits 100 to 999, experience up to half of expMax, and one or two material draws,
         // since Random.Range(1, 3) excludes 3.

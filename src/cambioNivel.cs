@@ -67,6 +67,7 @@ public class cambioNivel : MonoBehaviour
         if(GameObject.Find("Camara B").GetComponent<Bases>().enBase == false){
             manager.eneAct = 0;
             manager.fuckedUp = false;
+            dentro = false;
             // Sector state is reset and last saved before sectorActual changes, during the fade
             // and before the scene load.
             manager.last = manager.sectorActual;

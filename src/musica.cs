@@ -18,7 +18,8 @@ public class musica : MonoBehaviour{
 
 	/// <summary>
 	/// Menu music always restarts. In game scenes, can stops music from restarting when moving
-	/// between tierradenadie and sectores; it clears only when the menu loads again.
+	/// between tierradenadie and sectores; it clears only when the menu loads again. A restart
+	/// stops the loop that was playing.
 	/// </summary>
 	void OnLevelWasLoaded(){
 		Debug.Log ("New Level");
@@ -30,12 +31,14 @@ public class musica : MonoBehaviour{
 			case "Menu":
 				can = false;
 				inMenu = true;
+				StopAllCoroutines ();
 				StartCoroutine (playMe ());
 				break;
 			case "tierradenadie":
 
 				if (can == false) {
 					inMenu = false;
+					StopAllCoroutines ();
 					StartCoroutine (playMe ());
 					can = true;
 				}
@@ -44,6 +47,7 @@ public class musica : MonoBehaviour{
 
 				if (can == false) {
 					inMenu = false;
+					StopAllCoroutines ();
 					StartCoroutine (playMe ());
 					can = true;
 				}
@@ -53,8 +57,7 @@ public class musica : MonoBehaviour{
 
 	/// <summary>
 	/// Loops by starting a new coroutine after the clip's listed length in whole seconds. menuTimes
-	/// and backgroundTimes must line up with their clip arrays by index. Each call to playMe adds
-	/// another loop that is not stopped, so loops can overlap.
+	/// and backgroundTimes must line up with their clip arrays by index.
 	/// </summary>
 	IEnumerator playMe(){
 		repr.Stop ();

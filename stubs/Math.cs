@@ -137,6 +137,7 @@ namespace UnityEngine
         public static float Clamp01(float v) => Clamp(v, 0, 1);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Floor(float f) => (float)Math.Floor(f);
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float SmoothStep(float from, float to, float t)
         {
             t = Clamp01(t);

@@ -170,6 +170,11 @@ namespace UnityEngine
             c.Step();
             return c;
         }
+
+        public void StopAllCoroutines()
+        {
+            foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true;
+        }
     }
 
     public class Coroutine

@@ -55,6 +55,9 @@ public class BaseTests : Game
         int active = Manager.eneAct;
         Run("wait 5.1");
         Assert.Equal(active + 1, Manager.eneAct);
+        Player.vida = 5;
+        Run("click Camara B raidEnemigo");
+        Assert.Equal(5f, Player.vida);
     }
 
     [Fact]

@@ -70,6 +70,11 @@ public class CombatTests : Game
         Assert.Equal(exp + e.exp, Player.expEnd);
         Assert.Equal(friends - 1, Manager.amistad[e.tempSect]);
         Assert.Equal(active - 1, Manager.eneAct);
+        Manager.niveles[Manager.sectorActual] = 17;
+        var prefab = Get<baseEnemiga>("Base Enemiga").enemigoInsantiate;
+        var ships = Enumerable.Range(0, 30).Select(i => Object.Instantiate(prefab, new Vector3(0, 0, -300 - 10 * i), Quaternion.identity).GetComponent<Enemigo>()).ToList();
+        Run("wait 0.05");
+        Assert.All(ships, s => Assert.True(s.exp >= 10 * (1 + (s.nivel - (int)Player.nivel) / 10)));
     }
 
     [Fact]
@@ -135,6 +140,10 @@ public class CombatTests : Game
         Run("wait 0.05");
         Assert.Equal("1500 Cr", j.precioLvl.text);
         Assert.False(j.lvlTog.interactable);
+        j.dinero = 1500;
+        j.vida = 0;
+        Run("wait 0.05");
+        Assert.True(j.lvlTog.interactable);
         j.dinero = 50;
         j.vida = 0;
         Run("wait 0.05");
@@ -158,10 +167,11 @@ public class CombatTests : Game
         var n = Get<Nave2>("Hangar");
         var parts = new[] { n.piezasVid[n.vid], n.piezasAla[n.ala], n.piezasCanon[n.canon], n.piezasThr[n.thr], n.piezasDet[n.det] }.Select(p => p.GetComponent<Pieza>()).ToList();
         Run("click Hangar jugar", "wait 1.8");
-        Assert.Equal((600, 7), (j.dinero, j.puntos));
+        Assert.Equal((500, 7), (j.dinero, j.puntos));
         Assert.Equal((parts.Sum(p => p.hp), parts.Sum(p => p.dmg)), (j.vidaMax, j.dano));
         Assert.False(Station.enBase);
-        Run("key Escape", "click Player gobacko", "wait 1.1", "click Menu NG", "wait 1", "click Hangar jugar", "wait 1.8");
-        Assert.Equal((500, 5), (j.dinero, j.puntos));
+        j.expEnd = 250;
+        Run("wait 4", "key Escape", "click Player gobacko", "wait 1.1", "click Menu NG", "wait 1", "click Hangar jugar", "wait 4");
+        Assert.Equal((500, 5, 0f), (j.dinero, j.puntos, j.nivel));
     }
 }

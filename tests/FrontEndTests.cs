@@ -86,6 +86,11 @@ public class FrontEndTests : Game
         Assert.Contains(audio.playing, music.menu);
         Run("click Menu NG", "wait 1", "click Hangar jugar", "wait 1.2");
         Assert.Contains(audio.playing, music.background);
+        Run("wait 80", "key Escape", "click Player gobacko", "wait 1.1");
+        Assert.Equal("Menu", Engine.activeScene);
+        audio.Stop();
+        Run("wait 90");
+        Assert.Null(audio.playing);
     }
 
     [Fact]

@@ -48,8 +48,8 @@ public class StationTests : Game
         for (int i = 0; i < 12; i++)
         {
             Assert.Equal(Hold.precio[i] + 10, desk.precio2[i]);
-            Assert.InRange(desk.precioV[i], (int)(desk.precio2[i] * .5f) + 12, (int)(desk.precio2[i] * .7f) + 12);
-            Assert.InRange(desk.precioC[i], (int)(desk.precio2[i] * .7f) + 15, (int)(desk.precio2[i] * 1.2f) + 15);
+            Assert.InRange(desk.precioV[i], (int)(desk.precio2[i] * .5f), (int)(desk.precio2[i] * .7f));
+            Assert.InRange(desk.precioC[i], (int)(desk.precio2[i] * .7f), (int)(desk.precio2[i] * 1.2f));
         }
         FlyTo("Estacion");
         Run("key E", "click Camara B buyMe");
@@ -105,17 +105,22 @@ public class StationTests : Game
         Dock();
         var b = Station;
         var j = Player;
-        b.upgA[0] = 6; b.upgA[1] = 2; b.upgA[3] = 2;
+        b.upgA[0] = 6; b.upgA[1] = 2; b.upgA[2] = 1; b.upgA[3] = 2;
         Hold.cantidad[2] = 5;
         Run("click Camara B upgrA");
         Assert.Equal(5, Hold.cantidad[2]);
         Hold.cantidad[2] = 8;
         int damage = j.dano;
         Run("click Camara B upgrA");
-        Assert.Equal(damage + 6, j.dano);
+        Assert.Equal(damage + 1, j.dano);
         Assert.Equal(2, Hold.cantidad[2]);
         Assert.Equal(Desk.A, b.upgA);
         Assert.InRange(b.upgA[0], 5, 19);
+        b.upgB = new[] { 5, 2, 2, 0 }; b.upgC = new[] { 5, 2, 2, 3 };
+        Hold.cantidad[2] = 10;
+        float vidaMax = j.vidaMax, tope = Hold.tope;
+        Run("click Camara B upgrB", "click Camara B upgrC");
+        Assert.Equal((vidaMax + 20, tope + 2), (j.vidaMax, Hold.tope));
     }
 
     [Fact]

@@ -131,7 +131,9 @@ public class WorldTests : Game
         Assert.Equal(1, Hold.cantidad[11]);
         Assert.Equal(0.01f, Hold.load.fillAmount, 3);
         Assert.Equal("1", Hold.cant[11].text);
-        Run("click UI nextMat");
+        Run("click UI burnMe", "click UI quemame");
+        Assert.Equal(1, Hold.cantidad[11]);
+        Run("click UI cantMore", "click UI nextMat");
         Assert.Equal(0, info.cantidad);
     }
 }
