@@ -118,9 +118,9 @@ public class Bases : MonoBehaviour {
             player.expEnd += Random.Range(1f, player.expMax / 4f);
             // Credits are 10 to 99 plus ten per player level, e.g. level 3 gives 40 to 129; dinero
             // gets the truncated value.
-            float g = Random.Range(10, 100) + player.nivel * 10f;
-            GameObject.Find("Player").GetComponent<manager>().monGan += g;
-            player.dinero += (int)g;
+            float creditos = Random.Range(10, 100) + player.nivel * 10f;
+            GameObject.Find("Player").GetComponent<manager>().monGan += creditos;
+            player.dinero += (int)creditos;
             avance = 0;
             redy = false;
         }

@@ -58,17 +58,17 @@ public class Enemigo : MonoBehaviour
     bool dispa = true;
     int dispMin;
     int dispMax;
-    Bases coso;
+    Bases bases;
     Vector3 dir;
     Vector3 dirNuevo;
     bool yendo = false;
-    bool nigero = false;
+    bool huyendo = false;
     bool healing = false;
     int randomizer;
     int run;
 
     public GameObject[] target;
-    GameObject[] targetNigero;
+    GameObject[] targetHuida;
 
     //Otros scripts
     public manager manager;
@@ -133,7 +133,7 @@ public class Enemigo : MonoBehaviour
             play = GameObject.Find("Jugador").transform.GetComponent<Jugador>();
             car = GameObject.Find("Camara B").transform.GetComponent<Character>();
             jugador = GameObject.Find("Jugador");
-            coso = GameObject.Find("Camara B").GetComponent<Bases>();
+            bases = GameObject.Find("Camara B").GetComponent<Bases>();
         }
 
         vel = Random.Range(3,7);
@@ -230,11 +230,11 @@ public class Enemigo : MonoBehaviour
 
 
             //Sumar exp
-            float xd = nivel - play.nivel;
-            if (xd>5){
+            float diferencia = nivel - play.nivel;
+            if (diferencia>5){
                 // One extra reward step per full 10 levels of difference. A gap of 23 gives extra
                 // = 2, which triples the rolled exp.
-                extra = Mathf.Floor(xd/10);
+                extra = Mathf.Floor(diferencia/10);
                 exp = Random.Range(tempExp*0.1f,tempExp*0.2f) * (1 + extra);
             }
             exp = Mathf.RoundToInt(exp);
@@ -308,8 +308,8 @@ public class Enemigo : MonoBehaviour
             GameObject.Find("Player").GetComponent<manager>().expGet += exp;
             play.expEnd += exp;
             
-            if (coso.accionNF == 0)
-                coso.avance ++;
+            if (bases.accionNF == 0)
+                bases.avance ++;
 
             // Each kill lowers the friendliness of the sector the ship was shown as belonging to.
             manager.amistad[tempSect] -= 1;
@@ -381,16 +381,16 @@ public class Enemigo : MonoBehaviour
 
             
             
-                // nigero keeps the same flee point chosen for the whole flight. heal() clears it
+                // huyendo keeps the same flee point chosen for the whole flight. heal() clears it
                 // once health is restored.
                 if (vida <= run)
                 {
 
-                    if (!nigero)
+                    if (!huyendo)
                     {
                         target = GameObject.FindGameObjectsWithTag("run");
                         randomizer = Random.Range(0,target.Length);
-                        nigero = true;
+                        huyendo = true;
                     }
 
                     // Within 5 units of the flee point the ship stops moving and heals. The
@@ -502,7 +502,7 @@ public class Enemigo : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(7,15));
         vida =vidaMax;
 
-        nigero = false;
+        huyendo = false;
         healing = false;
     }
 

@@ -47,27 +47,27 @@ public class Enemigo2 : MonoBehaviour
 	private float velGiro;
 	private int dispMin;
 	private int dispMax;
-	private Bases coso;
+	private Bases bases;
 	private Vector3 dir;
 	private Vector3 dirNuevo;
-	private float cosoVel;
+	private float pasoGiro;
 	private bool yendo;
-	private bool nigero;
+	private bool huyendo;
 	private bool healing;
 	private int randomizer;
 	private int run;
 	private GameObject[] target;
-	private GameObject[] targetNigero;
+	private GameObject[] targetHuida;
 
 
     // Start is called before the first frame update
     void Start()
     {
-		cosoVel = velGiro * Time.deltaTime;
+		pasoGiro = velGiro * Time.deltaTime;
         player = GameObject.Find("Jugador").transform;
 		sun = GameObject.Find("Sol").transform;
 		jugador = GameObject.Find("Jugador");
-		coso = GameObject.Find("Camara B").GetComponent<Bases>();
+		bases = GameObject.Find("Camara B").GetComponent<Bases>();
 		exp = Random.Range(10f, jugador.GetComponent<Jugador>().expMax/5f);
 		vel = Random.Range(3, 7);
         rango = Random.Range(10, 25);
@@ -75,43 +75,43 @@ public class Enemigo2 : MonoBehaviour
 		
 		// Each material group picks one index, so every renderer in that group shares the same
 		// colour.
-		int para = Random.Range(0, vidrios.Length);
+		int elegido = Random.Range(0, vidrios.Length);
 			for (int i = 0; i < vidrio.Length; i++)
 			{
-                vidrio[i].GetComponent<MeshRenderer>().material = vidrios[para];
+                vidrio[i].GetComponent<MeshRenderer>().material = vidrios[elegido];
             }
 
-		para = Random.Range(0, cuerpos.Length);
+		elegido = Random.Range(0, cuerpos.Length);
 			for (int i = 0; i < cuerpo.Length; i++)
 			{
-                cuerpo[i].GetComponent<MeshRenderer>().material = cuerpos[para];
+                cuerpo[i].GetComponent<MeshRenderer>().material = cuerpos[elegido];
             }
 
-		para = Random.Range(0, thrusts.Length);
+		elegido = Random.Range(0, thrusts.Length);
 			for (int i = 0; i < thrust.Length; i++)
 			{
-				thrust[i].GetComponent<MeshRenderer>().material = thrusts[para];
+				thrust[i].GetComponent<MeshRenderer>().material = thrusts[elegido];
 			}
 
-		para = Random.Range(0, details.Length);
+		elegido = Random.Range(0, details.Length);
 			for (int i = 0; i < detail.Length; i++)
 			{
-				detail[i].GetComponent<MeshRenderer>().material = details[para];
+				detail[i].GetComponent<MeshRenderer>().material = details[elegido];
 			}
 
 		// Random.Range with ints excludes the maximum, so every index stays inside its array.
-		para = Random.Range(0, piezasVid.Length);
-			piezasVid[para].SetActive(true);
-		para = Random.Range(0, piezasAla.Length);
-			piezasAla[para].SetActive(true);
-		para = Random.Range(0, piezasThr.Length);
-			piezasThr[para].SetActive(true);
-		para = Random.Range(0, piezasDet.Length);
-			piezasDet[para].SetActive(true);
-		para = Random.Range(0, piezasCanon.Length);
-			piezasCanon[para].SetActive(true);
+		elegido = Random.Range(0, piezasVid.Length);
+			piezasVid[elegido].SetActive(true);
+		elegido = Random.Range(0, piezasAla.Length);
+			piezasAla[elegido].SetActive(true);
+		elegido = Random.Range(0, piezasThr.Length);
+			piezasThr[elegido].SetActive(true);
+		elegido = Random.Range(0, piezasDet.Length);
+			piezasDet[elegido].SetActive(true);
+		elegido = Random.Range(0, piezasCanon.Length);
+			piezasCanon[elegido].SetActive(true);
 			// Only the active cannon piece is told to activate.
-			piezasCanon[para].GetComponent<Pieza>().activa();
+			piezasCanon[elegido].GetComponent<Pieza>().activa();
         velGiro = 1;
 		// Health scales with player damage; the multiplier is 4 to 9, because the int maximum is
 		// excluded.
@@ -148,8 +148,8 @@ public class Enemigo2 : MonoBehaviour
 				clone.GetComponent<Rigidbody>().AddForce(clone.transform.forward * Random.Range(5,10));
 			}
 			jugador.GetComponent<Jugador>().exp += exp;
-			if (coso.accionN == 0)
-                coso.avance++;
+			if (bases.accionN == 0)
+                bases.avance++;
             Destroy(gameObject);
 		}
 
@@ -158,31 +158,31 @@ public class Enemigo2 : MonoBehaviour
 
 		Vector3 rota = player.position;
 		Vector3 firstPosition = gameObject.transform.position;
-		float dis = Vector3.Angle(rota - firstPosition, gameObject.transform.forward);
+		float angulo = Vector3.Angle(rota - firstPosition, gameObject.transform.forward);
 
-		// The flee point is picked once. nigero stays true, so the ship keeps returning to the
+		// The flee point is picked once. huyendo stays true, so the ship keeps returning to the
 		// same point.
 		if(vida <= run)
 		{
-			if (!nigero)
+			if (!huyendo)
 			{
-				targetNigero = GameObject.FindGameObjectsWithTag("run");
-				randomizer = Random.Range(0, targetNigero.Length);
-				nigero = true;
+				targetHuida = GameObject.FindGameObjectsWithTag("run");
+				randomizer = Random.Range(0, targetHuida.Length);
+				huyendo = true;
 			}
-			dir = targetNigero[randomizer].GetComponent<Transform>().position - transform.position;
-			cosoVel = velGiro * Time.deltaTime;
-			dirNuevo = Vector3.RotateTowards(transform.forward, dir, cosoVel, 0.0f);
+			dir = targetHuida[randomizer].GetComponent<Transform>().position - transform.position;
+			pasoGiro = velGiro * Time.deltaTime;
+			dirNuevo = Vector3.RotateTowards(transform.forward, dir, pasoGiro, 0.0f);
 			transform.rotation = Quaternion.LookRotation(dirNuevo);
 
-			Vector3 run = targetNigero[randomizer].GetComponent<Transform>().position;
-			float dis2 = Vector3.Angle(run - firstPosition, gameObject.transform.forward);
-			follow = Vector3.Distance(targetNigero[randomizer].GetComponent<Transform>().position, transform.position);
+			Vector3 destino = targetHuida[randomizer].GetComponent<Transform>().position;
+			float anguloDestino = Vector3.Angle(destino - firstPosition, gameObject.transform.forward);
+			follow = Vector3.Distance(targetHuida[randomizer].GetComponent<Transform>().position, transform.position);
 
 			// Thrust is applied only while the ship faces within 10 degrees of its target, so it
 			// turns before accelerating.
 			if (follow >= 5){
-				if (dis2 <= 10)
+				if (anguloDestino <= 10)
 					GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * vel);
 			} else {
 				// The healing flag keeps a second heal coroutine from starting while one is
@@ -208,12 +208,12 @@ public class Enemigo2 : MonoBehaviour
 				StartCoroutine(change());
 			}
 			dir = target[randomizer].GetComponent<Transform>().position - transform.position;
-			cosoVel = velGiro * Time.deltaTime;
-			dirNuevo = Vector3.RotateTowards(transform.forward, dir, cosoVel, 0.0f);
+			pasoGiro = velGiro * Time.deltaTime;
+			dirNuevo = Vector3.RotateTowards(transform.forward, dir, pasoGiro, 0.0f);
 			transform.rotation = Quaternion.LookRotation(dirNuevo);
 
-			Vector3 third = target[randomizer].GetComponent<Transform>().position;
-			float dis2 = Vector3.Angle(third - firstPosition, gameObject.transform.forward);
+			Vector3 destino = target[randomizer].GetComponent<Transform>().position;
+			float anguloDestino = Vector3.Angle(destino - firstPosition, gameObject.transform.forward);
 			follow = Vector3.Distance(target[randomizer].GetComponent<Transform>().position, transform.position);
 
 			// Near the sun, changeSun clears yendo, so a new wander point is chosen on the next
@@ -223,7 +223,7 @@ public class Enemigo2 : MonoBehaviour
 
 			if (follow >= 5)
 			{
-				if (dis2 <= 10)
+				if (anguloDestino <= 10)
 					GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * vel);
 			} else {
 				yendo = false;
@@ -235,14 +235,14 @@ public class Enemigo2 : MonoBehaviour
 		if (sigue < rango && GameObject.Find("Camara B").GetComponent<Bases>().enBase == false && vida > run)
 		{
 			dir = player.position - transform.position;
-			cosoVel = velGiro * Time.deltaTime;
-			dirNuevo = Vector3.RotateTowards(transform.forward, dir, cosoVel, 0.0f);
+			pasoGiro = velGiro * Time.deltaTime;
+			dirNuevo = Vector3.RotateTowards(transform.forward, dir, pasoGiro, 0.0f);
 			transform.rotation = Quaternion.LookRotation(dirNuevo);
 
 			// The ship closes in until it is within stop distance, then holds and fires.
 			if (sigue >= stop)
 			{
-				if (dis <= 10)
+				if (angulo <= 10)
 				{
 					GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * vel);
 				}
@@ -253,7 +253,7 @@ public class Enemigo2 : MonoBehaviour
 				// time seconds apart.
 				if (dispa)
 				{
-					if (dis <= 10)
+					if (angulo <= 10)
 					{
 						StartCoroutine(disparo());
 						dispa = false;
@@ -276,7 +276,7 @@ public class Enemigo2 : MonoBehaviour
 		healing = true;
 		yield return new WaitForSeconds(Random.Range(7,15));
 		vida = vidaMax;
-		nigero = true;
+		huyendo = true;
 		healing = false;
 	}
 

@@ -261,19 +261,19 @@ public class Jugador : MonoBehaviour
 		go();
 	}
 
-	public void allMoney(bool coso)
+	public void allMoney(bool valor)
 	{
-		all = coso;
+		all = valor;
 		lvlK = false;
 	}
 
-	public void lvlTimesK(bool coso)
+	public void lvlTimesK(bool valor)
 	{
-		lvlK = coso;
+		lvlK = valor;
 		all = false;
 	}
 
-	public void halfSP(bool coso) { SP = coso; }
+	public void halfSP(bool valor) { SP = valor; }
 
 	public void repairDead()
 	{
@@ -281,10 +281,10 @@ public class Jugador : MonoBehaviour
 		SceneManager.LoadScene("sectores");
 		manager.textoNivel.SetActive(false);
 
-		StartCoroutine(cosoEse());
+		StartCoroutine(revive());
 	}
 
-	private IEnumerator cosoEse()
+	private IEnumerator revive()
 	{
 		// Waits after the scene load starts so objects looked up by name belong to the new scene.
 		yield return new WaitForSeconds(0.1f);
@@ -324,8 +324,8 @@ public class Jugador : MonoBehaviour
 
 		for(int i = 0; i < cantidad; i++)
 		{
-			int randomRandom = Random.Range(0, fix.Length);
-			GetComponent<AudioSource>().PlayOneShot(fix[randomRandom]);
+			int sonido = Random.Range(0, fix.Length);
+			GetComponent<AudioSource>().PlayOneShot(fix[sonido]);
 			yield return new WaitForSeconds(0.8f);
 			GetComponent<AudioSource>().Stop();
 		}
@@ -345,12 +345,11 @@ public class Jugador : MonoBehaviour
 		int vuelta = Random.Range(5, 10);
 		// Health is restored in 5 to 9 equal steps, one per repair sound; the final assignment
 		// sets it exactly to vidaMax.
-		float veyen = (vidaMax - vida) / vuelta;
+		float paso = (vidaMax - vida) / vuelta;
 
 		for (int f = 0; f < vuelta; f++)
 		{
-			float woah = veyen;
-			vida = vida + woah;
+			vida = vida + paso;
 
 			int rand = Random.Range(0, fix.Length);
 			GetComponent<AudioSource>().PlayOneShot(fix[rand]);
@@ -362,9 +361,9 @@ public class Jugador : MonoBehaviour
 		vida = vidaMax;
 	}
 
-	public void newShip() { StartCoroutine(atarashiShip()); }
+	public void newShip() { StartCoroutine(nuevaNave()); }
 
-	private IEnumerator atarashiShip()
+	private IEnumerator nuevaNave()
 	{
 		manager.extra = SP;
 		ded.SetActive(false);
@@ -460,17 +459,17 @@ public class Jugador : MonoBehaviour
 
 		money.text = "Cr " + dinero.ToString();
 
-		float ogagag = gameObject.GetComponent<Inventario>().tots;
-		float aaaaaa = gameObject.GetComponent<Inventario>().tope;
+		float tots = gameObject.GetComponent<Inventario>().tots;
+		float tope = gameObject.GetComponent<Inventario>().tope;
 
 		// Cargo warning: nothing below 75% of tope, spAlm between 75% and full, spNone only when
 		// tots equals tope.
-		if(ogagag < aaaaaa * 0.75)
+		if(tots < tope * 0.75)
 		{
 			spNone.SetActive(false);
 			spAlm.SetActive(false);
 		}
-		else if(ogagag != aaaaaa)
+		else if(tots != tope)
 		{
 			spNone.SetActive(false);
 			spAlm.SetActive(true);

@@ -11,7 +11,7 @@ public class Loot : MonoBehaviour
     public Transform player;
     public GameObject[] partes;
     public Material[] materiales;
-    public Bases coso;
+    public Bases bases;
     public int valor;
     public int cantidad;
     public bool material;
@@ -28,7 +28,7 @@ public class Loot : MonoBehaviour
         stop = !GameObject.Find("Jugador").GetComponent<Jugador>().iman;
         player = GameObject.Find("Jugador").GetComponent<Transform>();
         manager = GameObject.Find("Player").GetComponent<manager>();
-        coso = GameObject.Find("Camara B").GetComponent<Bases>();
+        bases = GameObject.Find("Camara B").GetComponent<Bases>();
         if (material)
         {
             for (int i = 0; i < partes.Length; i++)
@@ -95,8 +95,8 @@ public class Loot : MonoBehaviour
                 }
                 // Mission progress always gets the full cantidad, even when the inventory clamp
                 // added less.
-                if(coso.objetoNF == valor)
-                    coso.avance += cantidad;
+                if(bases.objetoNF == valor)
+                    bases.avance += cantidad;
                 Destroy(gameObject);
             }
             else stop = true;

@@ -420,14 +420,14 @@ public class Nave2 : MonoBehaviour
 
 		// Colour indices are drawn per material array, not from colores. The mappings below
 		// convert them.
-		int alRand = Random.Range(0, cuerps.Length);
-		categorias[0].color =cuerps[alRand].color;
+		int cuerpRand = Random.Range(0, cuerps.Length);
+		categorias[0].color =cuerps[cuerpRand].color;
 
-		int algRand = Random.Range(0, vids.Length);
-		categorias[1].color = vids[algRand].color;
+		int vidRand = Random.Range(0, vids.Length);
+		categorias[1].color = vids[vidRand].color;
 
-		int aluRand = Random.Range(0, thrus.Length);
-		categorias[2].color = thrus[aluRand].color;
+		int thrRand = Random.Range(0, thrus.Length);
+		categorias[2].color = thrus[thrRand].color;
 
 		// detailC is used directly as an index into colores later, so dets and colores must line
 		// up for the detail colour.
@@ -438,17 +438,17 @@ public class Nave2 : MonoBehaviour
 		// These lines set the matching index into colores, so that Next/LastColor carry on cycling
 		// from the shown colour. Only material indices 0 to 2 are mapped; any other index leaves
 		// the previous colour index.
-		if(algRand == 0) vidC = 4;
-		if(algRand == 1) vidC = 0;
-		if(algRand == 2) vidC = 2;
+		if(vidRand == 0) vidC = 4;
+		if(vidRand == 1) vidC = 0;
+		if(vidRand == 2) vidC = 2;
 
-		if(alRand == 0) cuerpC = 8;
-		if(alRand == 1) cuerpC = 7;
-		if(alRand == 2) cuerpC = 3;
+		if(cuerpRand == 0) cuerpC = 8;
+		if(cuerpRand == 1) cuerpC = 7;
+		if(cuerpRand == 2) cuerpC = 3;
 
-		if(aluRand == 0) thrustC = 8;
-		if(aluRand == 1) thrustC = 6;
-		if(aluRand == 2) thrustC = 1;
+		if(thrRand == 0) thrustC = 8;
+		if(thrRand == 1) thrustC = 6;
+		if(thrRand == 2) thrustC = 1;
 
 
 		// Everything is hidden before one random part per category is shown, so no earlier

@@ -101,7 +101,7 @@ public class baseEnemiga : MonoBehaviour {
         player.vida -= Random.Range(0, Mathf.Max(0, player.vida - 10));
         player.carisma--;
         // The extra enemy appears 5 seconds after a failed raid, on top of the normal spawn cycle.
-        StartCoroutine(ufup());
+        StartCoroutine(refuerzo());
     }
 
     public void succeed () {
@@ -111,30 +111,30 @@ public class baseEnemiga : MonoBehaviour {
         welpObj.SetActive(true);
         // Credits 100 to 999, experience up to half of expMax, and one or two material draws,
         // since Random.Range(1, 3) excludes 3.
-        int ranCD = Random.Range(100, 1000);
+        int creditos = Random.Range(100, 1000);
         int expReward = (int)(Random.Range(0, player.expMax / 2f));
         player.expEnd += expReward;
-        player.dinero += ranCD;
+        player.dinero += creditos;
         int numMat = Random.Range(1, 3);
-        int ranMAC = 0;
+        int totalMat = 0;
         for (int i = 0; i < numMat; i++)
         {
             // Each draw adds 1 to 4 units of one of materials 0 to 11; tots grows without any
             // check against inventory.tope.
-            int ranMa = Random.Range(1, 5);
-            int rMC = Random.Range(0, 12);
-            ranMAC += ranMa;
-            inv.tots += ranMa;
-            inv.cantidad[rMC] += ranMa;
+            int cantMat = Random.Range(1, 5);
+            int mat = Random.Range(0, 12);
+            totalMat += cantMat;
+            inv.tots += cantMat;
+            inv.cantidad[mat] += cantMat;
             
         }
 
-        welp.text = "Conseguiste " + ranCD + " creditos, " + expReward + " puntos de experiencia y " + ranMAC + " materiales!";
+        welp.text = "Conseguiste " + creditos + " creditos, " + expReward + " puntos de experiencia y " + totalMat + " materiales!";
     
 
     }
 
-    IEnumerator ufup()
+    IEnumerator refuerzo()
     {
         yield return new WaitForSeconds(5);
         manager.eneAct++;

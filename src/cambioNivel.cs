@@ -24,7 +24,7 @@ public class cambioNivel : MonoBehaviour
     public Text textoCh;
     public GameObject[] TDNS;
     public compass flecha;
-    private int whatever;
+    private int inicio;
 
     void Start()
     {
@@ -39,9 +39,9 @@ public class cambioNivel : MonoBehaviour
         if(tdn){
             // Each sector owns four consecutive tdnSpawns slots, e.g. nivel 3 fills from index 8;
             // more than four TDNS entries spill into the next sector's slots.
-            whatever = (nivel - 1) * 4;
+            inicio = (nivel - 1) * 4;
             for(int i = 0; i < TDNS.Length; i++){
-                manager.tdnSpawns[whatever + i] = TDNS[i];
+                manager.tdnSpawns[inicio + i] = TDNS[i];
             }
         }
         // The gate leading home becomes the compass target.

@@ -70,22 +70,22 @@ public class mainMenu : MonoBehaviour
         AudioListener.volume = gen.value;
     }
 
-    public void resolution(int cosoRes)
+    public void resolution(int indice)
     {
-        Screen.SetResolution(resesEnd[cosoRes].width, resesEnd[cosoRes].height, Screen.fullScreen);
+        Screen.SetResolution(resesEnd[indice].width, resesEnd[indice].height, Screen.fullScreen);
     }
 
-    public void calidad(int cosoCal)
+    public void calidad(int nivel)
     {
-        QualitySettings.SetQualityLevel(cosoCal);
+        QualitySettings.SetQualityLevel(nivel);
     }
-    public void pantComp(bool coso)
+    public void pantComp(bool valor)
     {
-        Screen.fullScreen = coso;
+        Screen.fullScreen = valor;
     }
-    public void starNest(bool coso)
+    public void starNest(bool valor)
     {
-        manager.starnest = coso;
+        manager.starnest = valor;
         manager.cambio();
     }
     /// <summary>

@@ -61,17 +61,17 @@ public class pasuMenu : MonoBehaviour {
         // none matches, act keeps its old value.
         reses = Screen.resolutions;
         res.ClearOptions();
-        List<string> mires = new List<string>();
+        List<string> opciones = new List<string>();
         for (int i = 0; i < reses.Length; i++)
         {
-            string cosoRes = reses[i].width + " x " + reses[i].height;
-            mires.Add(cosoRes);
+            string opcion = reses[i].width + " x " + reses[i].height;
+            opciones.Add(opcion);
             if(reses[i].width == Screen.currentResolution.width)
                 if(reses[i].height == Screen.currentResolution.height)
                     act = i;
     
         }
-        res.AddOptions(mires);
+        res.AddOptions(opciones);
         res.value = act;
 
         if(manager.starnest)
@@ -80,26 +80,26 @@ public class pasuMenu : MonoBehaviour {
             star.isOn = false;
 	}
 
-    public void resolution(int cosoRes)
+    public void resolution(int indice)
     {
-        // cosoRes is the dropdown index, which lines up with reses because both are filled in the
+        // indice is the dropdown index, which lines up with reses because both are filled in the
         // same order in Start.
-        Screen.SetResolution(reses[cosoRes].width, reses[cosoRes].height, Screen.fullScreen);
+        Screen.SetResolution(reses[indice].width, reses[indice].height, Screen.fullScreen);
     }
 
-    public void calidad(int cosoCal)
+    public void calidad(int nivel)
     {
-        QualitySettings.SetQualityLevel(cosoCal);
+        QualitySettings.SetQualityLevel(nivel);
     }
 
-    public void pantComp(bool coso)
+    public void pantComp(bool valor)
     {
-        Screen.fullScreen = coso;
+        Screen.fullScreen = valor;
     }
     
-    public void starNest (bool coso)
+    public void starNest (bool valor)
 	{
-		manager.starnest = coso;
+		manager.starnest = valor;
 		manager.cambio();
 	}
 
