@@ -301,7 +301,7 @@ public class Enemigo : MonoBehaviour
             {
                 int m = Random.Range(0,loot.Length);
 
-                clone = Instantiate(loot[m],transform.position ,transform.rotation) as GameObject;
+                clone = Instantiate(loot[m],transform.position ,transform.rotation);
                 clone.GetComponent<Rigidbody>().AddForce(clone.transform.forward * Random.Range(5,10));    
             }
            
@@ -516,7 +516,7 @@ public class Enemigo : MonoBehaviour
         // Bullet damage is rerolled on every shot from the player's vidaMax divided by 8 to 14. A
         // vidaMax of 140 gives 10 to 17.
         dano = jugador.GetComponent<Jugador>().vidaMax/Random.Range(8,15);  
-        bala = Instantiate(bullet, canon.position , canon.rotation) as GameObject;
+        bala = Instantiate(bullet, canon.position , canon.rotation);
         bala.GetComponent<Bala>().dano = (int)dano;
         bala.transform.LookAt(player);
         bala.GetComponent<Rigidbody>().AddForce(bala.transform.forward * Random.Range(dispMin,dispMax));

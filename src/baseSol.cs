@@ -71,10 +71,10 @@ public class baseSol : MonoBehaviour
                 // Fill percentage of the sector's stock, e.g. 30 of 40 gives 75, which falls into
                 // the 50–75 price band because the test is strictly greater than 75. A solariumTop
                 // of zero gives infinity or NaN.
-                porc = (float)solarium / (float)solariumTop * 100;
+                porc = solarium / solariumTop * 100;
                 Debug.Log("Solarium: " + solarium);
                 Debug.Log("Top: " + solariumTop);
-                Debug.Log("Div: " + (float)solarium / (float)solariumTop * 100);
+                Debug.Log("Div: " + solarium / solariumTop * 100);
                 Debug.Log("Var: " + porc);
                 // Fuller bases sell cheaper and are easier to rob: sec is subtracted from
                 // tenacidad, so lower stock costs more chance. Below 26 percent the price is zero,

@@ -12,8 +12,7 @@ public class camara : MonoBehaviour
     {
         // Lerp with a fixed fraction each physics step eases toward the player; tiempo 1 snaps, 0
         // never moves. Rotation is copied outright with no smoothing.
-        Vector3 nulo = Vector3.Lerp(transform.position, player.position, tiempo);    
-        transform.position = nulo;
+        transform.position = Vector3.Lerp(transform.position, player.position, tiempo);
         transform.rotation = Quaternion.Euler(player.rotation.eulerAngles.x, player.rotation.eulerAngles.y, player.rotation.eulerAngles.z);
     }
 }

@@ -11,7 +11,7 @@ public class multAst : MonoBehaviour {
 	/// </summary>
 	public void Start(){
 		for (int i = 0; i < pos.Length; i++) {
-			GameObject newAst = (GameObject)Instantiate (asteroides[Random.Range(0,asteroides.Length)], pos [i].position, pos [i].rotation);
+			GameObject newAst = Instantiate (asteroides[Random.Range(0,asteroides.Length)], pos [i].position, pos [i].rotation);
 			asts [i] = newAst.GetComponent<Asteroide>();
 		}
 		for (int i = 0; i < asts.Length; i++) {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UI = UnityEngine.UI;
 
 /// <summary>
 /// Pause menu: toggles pausing with a key, holds the options and exit panels, and applies the
